@@ -31,6 +31,10 @@ public class Garage : MonoBehaviour {
 	public Camera garageCam;
 	
 	
+	private void Start() {
+		startGarage();
+	}
+	
 	public void startGarage() {
 		GarageUI.IsVisible = true;
 		LevelSelect.IsVisible = false;
@@ -159,7 +163,7 @@ public class Garage : MonoBehaviour {
 	}
 	
 	public void OfferWall() {
-		
+		Supersonic.ShowOfferwall(SupersonicID);
 	}
 	
 	public void OpenGoToShop() {
