@@ -18,6 +18,7 @@ public static class Engine {
 	// starts the game: a new engine, the title scene laid and its first frame run
 	public static void Boot() {
 		Object.scene.Clear();
+		started.Clear();
 		Application.asked.Clear();
 		followed = 0;
 		List<Component> laid = Lay(typeof(LoadGarage), typeof(VideoAdHandler));

@@ -15,12 +15,7 @@ namespace UnityEngine {
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		
 		public static Object FindObjectOfType(Type type) {
-			foreach (GameObject go in scene) {
-				if (go.activeSelf && go.GetComponent(type) != null) {
-					return go.GetComponent(type);
-				}
-			}
-			return null;
+			return scene.Where(go => go.activeSelf).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
 		}
 		
 		public static void DontDestroyOnLoad(GameObject target) {
