@@ -352,7 +352,7 @@ public class Garage : MonoBehaviour {
 	
 	public void UpgradeNitro() {
 		if (Account.instance.Money - (((currentCar.Nitro+(currentCar.NitroUpgrade+1)*Account.instance.NitroPerUpgrade)*Account.instance.PricePerNitro))>=0) {
-			Account.instance.Money -= (int)(currentCar.Nitro+(currentCar.NitroUpgrade+1)*Account.instance.NitroPerUpgrade)*Account.instance.PricePerNitro;
+			Account.instance.Money -= (currentCar.Nitro+(currentCar.NitroUpgrade+1)*Account.instance.NitroPerUpgrade)*Account.instance.PricePerNitro;
 			currentCar.NitroUpgrade++;
 			SetUpgrades();
 			SetCredits();

@@ -71,10 +71,10 @@ public class LevelSelect : MonoBehaviour {
 		
 		for (int i=0; i<Levels.Count; i++) {
 			if(i==0) {
-				Levels[i].Unlocked = Convert.ToBoolean(PlayerPrefs.GetInt(""+Levels[i].LevelName+"Unlocked", 1));
+				Levels[i].Unlocked = Convert.ToBoolean(PlayerPrefs.GetInt(Levels[i].LevelName+"Unlocked", 1));
 			}
 			else {
-				Levels[i].Unlocked = Convert.ToBoolean(PlayerPrefs.GetInt(""+Levels[i].LevelName+"Unlocked", 0));
+				Levels[i].Unlocked = Convert.ToBoolean(PlayerPrefs.GetInt(Levels[i].LevelName+"Unlocked", 0));
 			}
 		}
 		
@@ -94,7 +94,7 @@ public class LevelSelect : MonoBehaviour {
 		Levels[0].Unlocked = true;
 		
 		for(int i=1; i<Levels.Count; i++) {
-			if(PlayerPrefs.GetInt(""+Levels[i].LevelName+"Unlocked", 0)==1) {
+			if(PlayerPrefs.GetInt(Levels[i].LevelName+"Unlocked", 0)==1) {
 				Levels[i].Unlocked = true;
 			}
 			else {
@@ -105,7 +105,7 @@ public class LevelSelect : MonoBehaviour {
 		Sessions[0].Unlocked = true;
 		
 		for(int i=1; i<Sessions.Count; i++) {
-			if(PlayerPrefs.GetInt(""+Sessions[i].LevelName+"Unlocked", 0)==1) {
+			if(PlayerPrefs.GetInt(Sessions[i].LevelName+"Unlocked", 0)==1) {
 				Sessions[i].Unlocked = true;
 			}
 			else {
