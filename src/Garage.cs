@@ -190,7 +190,6 @@ public class Garage : MonoBehaviour {
 	public void CloseRate() {
 		RateScreen.IsVisible = false;
 		
-		int timesShown = PlayerPrefs.GetInt("RateCounter", 0);
 		PlayerPrefs.SetInt("RateCounter", 2);
 	}
 	

@@ -244,9 +244,7 @@ public class LevelSelect : MonoBehaviour {
 		
 		currentLevel = _currentLevel;
 		
-		string tmp = Levels[currentLevel].LevelName;
-		tmp = tmp.Insert(5, " ");
-		LevelName.Text = tmp;
+		LevelName.Text = Levels[currentLevel].LevelName.Insert(5, " ");
 		LevelLocked.IsVisible = !Levels[currentLevel].Unlocked;
 		if(Levels[currentLevel].Unlocked) {
 			LevelObjectives.Text = "Reward: "+Account.instance.ConvertMoney(Levels[currentLevel].Reward);
@@ -305,9 +303,7 @@ public class LevelSelect : MonoBehaviour {
 		
 		currentSession = _currentSession;
 		
-		string tmp = Sessions[currentSession].LevelName;
-		tmp = tmp.Insert(7, " ");
-		SessionName.Text = tmp;
+		SessionName.Text = Sessions[currentSession].LevelName.Insert(7, " ");
 		SessionLocked.IsVisible = !Sessions[currentSession].Unlocked;
 		if(Sessions[currentSession].Unlocked) {
 			SessionObjectives.Text = "Reward: "+Account.instance.ConvertMoney(Sessions[currentSession].Reward);
