@@ -21,6 +21,12 @@ public static class Engine {
 		started.Clear();
 		Application.asked.Clear();
 		followed = 0;
+		// a new launch: no script has subscribed to the billing plug-in yet
+		Unibiller.onBillerReady = null;
+		Unibiller.onTransactionsRestored = null;
+		Unibiller.onPurchaseCancelled = null;
+		Unibiller.onPurchaseFailed = null;
+		Unibiller.onPurchaseCompleteEvent = null;
 		List<Component> laid = Lay(typeof(LoadGarage), typeof(VideoAdHandler));
 		named["LoadingUI"].SetActive(false);
 		Wake(laid);

@@ -5,14 +5,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the game anew, from empty PlayerPrefs, with what the stand-ins print caught.
+// Each test starts from empty PlayerPrefs, with what the stand-ins print caught.
 public abstract class GameTest {
 	protected readonly StringWriter printed = new StringWriter();
 	
 	protected GameTest() {
 		PlayerPrefs.DeleteAll();
-		Unibiller.onPurchaseCompleteEvent = null;
-		Unibiller.onPurchaseFailed = null;
 		Console.SetOut(printed);
 	}
 	
